@@ -1,0 +1,9 @@
+using UnityEngine;
+
+public class DisableGameObject : MonoBehaviour {
+
+	public void Disable()
+    {
+        this.gameObject.SetActive(false);
+    }
+}
