@@ -1,0 +1,8 @@
+public enum GameOverCondition
+{
+	NONE,
+	FELL_DOWN,
+	LEVEL_COMPLETED,
+	NO_FUEL,
+	VEHICLE_DESTROYED
+}
