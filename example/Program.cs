@@ -86,7 +86,9 @@ public static class Program
 				Drive(car =>
 				{
 					Collider roof = car.transform.GetComponentsInChildren<Collider>().First(c => c.gameObject.name == "Destroy");
-					car.SendMessage("OnCollisionEnter", new Collision { contacts = new[] { new ContactPoint { thisCollider = roof, point = roof.transform.position } } });
+					// the roof lands on the ground at its front and back edges: two contact points
+					ContactPoint[] contacts = new[] { 1, -1 }.Select(z => new ContactPoint { thisCollider = roof, point = roof.transform.position + new Vector3(0, 0, z) }).ToArray();
+					car.SendMessage("OnCollisionEnter", new Collision { contacts = contacts });
 				});
 				break;
 			default: Console.WriteLine(Lines); break;

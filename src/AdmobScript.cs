@@ -215,6 +215,8 @@ public class AdmobScript : MonoBehaviour
     {
         string adUnitId = admobAndroidIntertestialID;
 
+        if (intertstitialAd != null)
+            intertstitialAd.Destroy();
         // Initialize an InterstitialAd.
         intertstitialAd = new InterstitialAd(adUnitId);
 
@@ -244,14 +246,14 @@ public class AdmobScript : MonoBehaviour
     #endregion
     /// <summary>
     /// Show ad according to the enum input that has all 6 banner positions in it.
-    /// it hides the already shown banner if any
+    /// it destroys the already shown banner if any
     /// </summary>
     /// <param name="e"></param>
     public void ShowBanner(AdPosition e)
     {
         if (isbannerLoaded)
         {
-            HideBannerView();
+            Destroybanner();
         }
         if (!isbannerLoaded)
         {
@@ -324,6 +326,7 @@ public class AdmobScript : MonoBehaviour
     {
         if (rewardBasedVideo.IsLoaded())
         {
+            rewardBasedVideo.OnAdRewarded -= HandleRewardBasedVideoRewarded;
             rewardBasedVideo.OnAdRewarded += HandleRewardBasedVideoRewarded;
             rewardBasedVideo.Show();
         }

@@ -69,7 +69,7 @@ public class DataManager : MonoBehaviour
         if (File.Exists(path))
         {
             BinaryFormatter binaryFormatter = new BinaryFormatter();
-            FileStream file = File.Open(path, FileMode.Open);
+            using FileStream file = File.Open(path, FileMode.Open);
 
             PlayerData data = (PlayerData)binaryFormatter.Deserialize(file);
             file.Close();

@@ -35,6 +35,7 @@ public class DestroyVehicle : MonoBehaviour
 
                         Destruction(other.contacts[0].point);
                         isDestroyed = true;
+                        break;
 
                     }
 

@@ -178,13 +178,13 @@ public class GameManager : MonoBehaviour
 		{
 			for (int i = 0; i < data.levels[levelIndex].levelMission.Count; i++)
 			{
-				if (data.levels[levelIndex].levelMission[i].distance >= data.levels[levelIndex].maxDistance)
+				if (data.levels[levelIndex].levelMission[i].distance >= Math.Max(maxDistance, data.levels[levelIndex].maxDistance))
 				{
 					maxDistance = data.levels[levelIndex].levelMission[i].distance;
 					inputData = data.levels[levelIndex].levelMission[i].inputs;
 
 				}
-				else
+				else if (data.levels[levelIndex].maxDistance > maxDistance)
 				{
 					maxDistance = data.levels[levelIndex].maxDistance;
 					inputData = data.levels[levelIndex].inputs;
@@ -335,7 +335,8 @@ public class GameManager : MonoBehaviour
 	}
 	void SaveGameAtGameOver()
 	{
-		data.levels[levelIndex].maxDistance = distance;
+		if (distance > data.levels[levelIndex].maxDistance)
+			data.levels[levelIndex].maxDistance = distance;
 		LevelsMissionScript mission = new LevelsMissionScript();
 		data.totalEarning += coins;
 		mission.missionName = ((int)distance) + "M";
@@ -356,7 +357,7 @@ public class GameManager : MonoBehaviour
 
 		for (int i = 0; i < 3; i++)
 		{
-			if (distance >= data.levels[levelIndex].levelMission[i].distance && levelTime <= data.levels[levelIndex].levelMission[i].missionTime)
+			if (distance >= data.levels[levelIndex].levelMission[i].distance && levelTime <= data.levels[levelIndex].levelMission[i].missionTime && distance >= data.levels[levelIndex].maxDistance)
 			{
 				data.levels[levelIndex].maxDistance = distance;
 				data.levels[levelIndex].inputs = VehicleInputManager.instance.Inputs();

@@ -41,7 +41,7 @@ public class VehicleInputDataManager : MonoBehaviour
         if (File.Exists(path))
         {
             BinaryFormatter binaryFormatter = new BinaryFormatter();
-            FileStream file = File.Open(path, FileMode.Open);
+            using FileStream file = File.Open(path, FileMode.Open);
 
             data = (InputSaveScript)binaryFormatter.Deserialize(file);
             file.Close();

@@ -66,8 +66,8 @@ public class VehicleInputManager : MonoBehaviour
             endTime.Add(saveTimer);
             differnece.Add(diff);
             controlInput.Add(0);
-            diff = 0;
         }
+        diff = 0;
     }
     public void CalculateDiffernceAndAddIntoList(int inputValue)
     {

@@ -29,6 +29,7 @@ namespace GoogleMobileAds.Api
 		}
 
 		public bool IsLoaded() => loaded;
+		public void Destroy() => Debug.Log("AdMob " + label + ": destroyed");
 
 		public void Show()
 		{
@@ -48,7 +49,6 @@ namespace GoogleMobileAds.Api
 		public BannerView(string adUnitId, AdSize adSize, AdPosition adPosition) { this.adUnitId = adUnitId; label = "banner at " + adPosition; }
 		public void LoadAd(AdRequest request) => Load();
 		public void Hide() => Debug.Log("AdMob " + label + ": hidden");
-		public void Destroy() => Debug.Log("AdMob " + label + ": destroyed");
 	}
 
 	public class InterstitialAd : Ad

@@ -99,7 +99,7 @@ public class GameTests
 	public void GasAndBrakePressesAreRecordedWithTheIdleTimeBetweenThem()
 	{
 		NewRun();
-		Type("play", "gas 1", "wait 0.5", "brake 0.5");
+		Type("play", "wait 1", "gas 1", "wait 0.5", "brake 0.5");
 		InputSaveScript inputs = VehicleInputManager.instance.Inputs();
 		Assert.Equal(new[] { 1, 0, -1 }, inputs.controlInput);
 		Assert.Equal(0, inputs.startTime[0], 3);
@@ -107,6 +107,7 @@ public class GameTests
 		Assert.Equal(inputs.endTime[0], inputs.startTime[1]);
 		Assert.Equal(inputs.endTime[1], inputs.startTime[2], 3);
 		Assert.Equal(1.54f, inputs.endTime[1], 3);
+		Assert.Equal(inputs.endTime[1] - inputs.startTime[1], inputs.differnece[1], 3);
 		Assert.Equal(0.5f, inputs.differnece[2], 3);
 	}
 
@@ -116,7 +117,9 @@ public class GameTests
 		NewRun();
 		Type("play");
 		Assert.Same(GameManager.instance.data.levels[0].levelMission[0].inputs, GameManager.instance.inputData);
-		Type("gas 1", "wait 0.5", "brake 1", "gas 0.5", "drive 10", "fall", "restart");
+		Type("drive 10", "fall", "restart");
+		Assert.Same(GameManager.instance.data.levels[0].levelMission[2].inputs, GameManager.instance.inputData);
+		Type("gas 1", "wait 0.5", "brake 1", "gas 0.5", "finish", "restart");
 
 		Assert.Equal(new[] { 1, 0, -1, 0, 1 }, GameManager.instance.inputData.controlInput);
 		GhostPlayInputController ghost = Scenes.Find<GhostPlayInputController>(g => g.isGhostPlayer);
@@ -165,19 +168,22 @@ public class GameTests
 		Assert.Equal(new[] { "4", "2", "1", "3" }, Board.positionNo.Select(t => t.text));
 		Assert.Equal(new[] { "80m", "140m", "00 : 16", "100m" }, Board.positionText.Select(t => t.text));
 		Assert.Equal(3, Board.namesText.Select(t => t.text).Distinct().Count());
+		Type("restart", "gas 0.1", "drive 90", "fall");
+		Assert.Equal(100, Saved.levels[0].maxDistance);
 	}
 
 	[Fact]
 	public void ACrashThrowsThePartsOffAndStopsTimeTwoSecondsLater()
 	{
 		NewRun();
-		Type("play", "gas 0.1", "crash");
+		Type("play", "gas 0.1", "coin", "crash");
 		DestroyVehicle vehicle = Scenes.Car().GetComponent<DestroyVehicle>();
 		Assert.Equal("Vehicle Destroyed", Board.gameOverCondtinText.text);
 		Assert.Equal(3, vehicle.Temp.Count);
 		Assert.All(vehicle.Temp, part => Assert.True(part.transform.parent == null && part.GetComponent<Rigidbody>() != null));
 		Assert.Null(Scenes.Car().GetComponent<RCC_CarControllerV3>());
 		Assert.Empty(Scenes.Car().transform.GetComponentsInChildren<RCC_WheelCollider>());
+		Assert.Equal(10, Saved.totalEarning);
 		Type("wait 1.5");
 		Assert.Equal(1, Time.timeScale);
 		Type("wait 0.5");
@@ -249,12 +255,12 @@ public class GameTests
 	}
 
 	[Fact]
-	public void BannersMoveFromPositionToPositionHidingTheOneBefore()
+	public void BannersMoveFromPositionToPositionDestroyingTheOneBefore()
 	{
 		NewRun();
 		string output = Output("banner tl", "banner br", "test hide", "destroy banner");
 		Assert.Contains("banner at TopLeft: shown", output);
-		Assert.Contains("banner at TopLeft: hidden", output);
+		Assert.Contains("banner at TopLeft: destroyed", output);
 		Assert.Contains("banner at BottomRight: hidden", output);
 		Assert.Contains("banner at BottomRight: destroyed", output);
 		string[] shown = Output(Enumerable.Repeat("test banner", 7).ToArray()).Split('\n').Where(l => l.EndsWith(": shown")).ToArray();
