@@ -17,9 +17,9 @@ public class AdmobScript : MonoBehaviour
 
     public static AdmobScript instance;
     BannerView bannerView;
-    InterstitialAd intertstitialAd;
+    InterstitialAd interstitialAd;
     RewardBasedVideoAd rewardBasedVideo;
-    bool isbannerLoaded;
+    bool isBannerLoaded;
     bool rewardBasedEventHandlersSet;
 
     void Awake()
@@ -41,21 +41,21 @@ public class AdmobScript : MonoBehaviour
     void Start()
     {
         RequestRewaredVideo();
-        AdmobVideoAdEventsOnEanble();
+        AdmobVideoAdEventsOnEnable();
     }
 
-    //intertistitial Ad Events On Eanble
-    void InterstitalAdEventsOnEanble()
+    //Interstitial Ad Events On Enable
+    void InterstitialAdEventsOnEnable()
     {
-        intertstitialAd.OnAdLoaded += IntertstitialAdHandleOnAdLoaded;
-        intertstitialAd.OnAdFailedToLoad += IntertstitialAdHandleOnAdFailedToLoad;
-        intertstitialAd.OnAdOpening += IntertstitialAdHandleOnAdOpened;
-        intertstitialAd.OnAdClosed += IntertstitialAdHandleOnAdClosed;
-        intertstitialAd.OnAdLeavingApplication += IntertstitialAdHandleOnAdLeavingApplication;
+        interstitialAd.OnAdLoaded += IntertstitialAdHandleOnAdLoaded;
+        interstitialAd.OnAdFailedToLoad += IntertstitialAdHandleOnAdFailedToLoad;
+        interstitialAd.OnAdOpening += IntertstitialAdHandleOnAdOpened;
+        interstitialAd.OnAdClosed += IntertstitialAdHandleOnAdClosed;
+        interstitialAd.OnAdLeavingApplication += IntertstitialAdHandleOnAdLeavingApplication;
     }
 
     //Admob Video Ad Events On Enable
-    void AdmobVideoAdEventsOnEanble()
+    void AdmobVideoAdEventsOnEnable()
     {
         if (!rewardBasedEventHandlersSet)
         {
@@ -70,7 +70,7 @@ public class AdmobScript : MonoBehaviour
     }
 
     //Banner Ad Events On Enable
-    void BannerAdEventsOnEanble()
+    void BannerAdEventsOnEnable()
     {
         bannerView.OnAdLoaded += BannerViewHandleOnAdLoaded;
         bannerView.OnAdFailedToLoad += BannerViewHandleOnAdFailedToLoad;
@@ -92,121 +92,115 @@ public class AdmobScript : MonoBehaviour
         }
 
         //unregister Intertistial Events
-        intertstitialAd.OnAdLoaded -= IntertstitialAdHandleOnAdLoaded;
-        intertstitialAd.OnAdFailedToLoad -= IntertstitialAdHandleOnAdFailedToLoad;
-        intertstitialAd.OnAdOpening -= IntertstitialAdHandleOnAdOpened;
-        intertstitialAd.OnAdClosed -= IntertstitialAdHandleOnAdClosed;
-        intertstitialAd.OnAdLeavingApplication -= IntertstitialAdHandleOnAdLeavingApplication;
+        interstitialAd.OnAdLoaded -= IntertstitialAdHandleOnAdLoaded;
+        interstitialAd.OnAdFailedToLoad -= IntertstitialAdHandleOnAdFailedToLoad;
+        interstitialAd.OnAdOpening -= IntertstitialAdHandleOnAdOpened;
+        interstitialAd.OnAdClosed -= IntertstitialAdHandleOnAdClosed;
+        interstitialAd.OnAdLeavingApplication -= IntertstitialAdHandleOnAdLeavingApplication;
     }
 
     #region"Request Ads"
     //show Banner AD to Top left of the screen
     public void RequestBannerAdTL()
     {
-        string aDUnitId;
-        aDUnitId = admobAndroidBannerID;
-        bannerView = new BannerView(aDUnitId, AdSize.Banner, AdPosition.TopLeft);
+        string adUnitId = admobAndroidBannerID;
+        bannerView = new BannerView(adUnitId, AdSize.Banner, AdPosition.TopLeft);
 
         //Banner Ev
-        BannerAdEventsOnEanble();
+        BannerAdEventsOnEnable();
 
         // Create an empty ad request.
         AdRequest request = new AdRequest.Builder().Build();
         // Load the banner with the request.
         bannerView.LoadAd(request);
 
-        isbannerLoaded = true;
+        isBannerLoaded = true;
         bannerView.Show();
     }
     //show Banner AD to Top Right  of the screen
     public void RequestBannerAdTR()
     {
-        string aDUnitId;
-        aDUnitId = admobAndroidBannerID;
-        bannerView = new BannerView(aDUnitId, AdSize.Banner, AdPosition.TopRight);
+        string adUnitId = admobAndroidBannerID;
+        bannerView = new BannerView(adUnitId, AdSize.Banner, AdPosition.TopRight);
 
         //Banner Ev
-        BannerAdEventsOnEanble();
+        BannerAdEventsOnEnable();
 
         // Create an empty ad request.
         AdRequest request = new AdRequest.Builder().Build();
         // Load the banner with the request.
         bannerView.LoadAd(request);
 
-        isbannerLoaded = true;
+        isBannerLoaded = true;
         bannerView.Show();
     }
     //show Banner AD to Top Center  of the screen
     public void RequestBannerAdTC()
     {
-        string aDUnitId;
-        aDUnitId = admobAndroidBannerID;
-        bannerView = new BannerView(aDUnitId, AdSize.Banner, AdPosition.Top);
+        string adUnitId = admobAndroidBannerID;
+        bannerView = new BannerView(adUnitId, AdSize.Banner, AdPosition.Top);
 
         //Banner Ev
-        BannerAdEventsOnEanble();
+        BannerAdEventsOnEnable();
 
         // Create an empty ad request.
         AdRequest request = new AdRequest.Builder().Build();
         // Load the banner with the request.
         bannerView.LoadAd(request);
 
-        isbannerLoaded = true;
+        isBannerLoaded = true;
         bannerView.Show();
     }
 
     //show Banner AD to Bottom left  of the screen
     public void RequestBannerAdBL()
     {
-        string aDUnitId;
-        aDUnitId = admobAndroidBannerID;
-        bannerView = new BannerView(aDUnitId, AdSize.Banner, AdPosition.BottomLeft);
+        string adUnitId = admobAndroidBannerID;
+        bannerView = new BannerView(adUnitId, AdSize.Banner, AdPosition.BottomLeft);
 
         //Banner Ev
-        BannerAdEventsOnEanble();
+        BannerAdEventsOnEnable();
 
         // Create an empty ad request.
         AdRequest request = new AdRequest.Builder().Build();
         // Load the banner with the request.
         bannerView.LoadAd(request);
 
-        isbannerLoaded = true;
+        isBannerLoaded = true;
         bannerView.Show();
     }
     //show Banner AD to Bottom Right  of the screen
     public void RequestBannerAdBR()
     {
-        string aDUnitId;
-        aDUnitId = admobAndroidBannerID;
-        bannerView = new BannerView(aDUnitId, AdSize.Banner, AdPosition.BottomRight);
+        string adUnitId = admobAndroidBannerID;
+        bannerView = new BannerView(adUnitId, AdSize.Banner, AdPosition.BottomRight);
 
         //Banner Ev
-        BannerAdEventsOnEanble();
+        BannerAdEventsOnEnable();
 
         // Create an empty ad request.
         AdRequest request = new AdRequest.Builder().Build();
         // Load the banner with the request.
         bannerView.LoadAd(request);
 
-        isbannerLoaded = true;
+        isBannerLoaded = true;
         bannerView.Show();
     }
     //show Banner AD to Bottom Center  of the screen
     public void RequestBannerAdBC()
     {
-        string aDUnitId;
-        aDUnitId = admobAndroidBannerID;
-        bannerView = new BannerView(aDUnitId, AdSize.Banner, AdPosition.Bottom);
+        string adUnitId = admobAndroidBannerID;
+        bannerView = new BannerView(adUnitId, AdSize.Banner, AdPosition.Bottom);
 
         //Banner Ev
-        BannerAdEventsOnEanble();
+        BannerAdEventsOnEnable();
 
         // Create an empty ad request.
         AdRequest request = new AdRequest.Builder().Build();
         // Load the banner with the request.
         bannerView.LoadAd(request);
 
-        isbannerLoaded = true;
+        isBannerLoaded = true;
         bannerView.Show();
     }
 
@@ -215,18 +209,18 @@ public class AdmobScript : MonoBehaviour
     {
         string adUnitId = admobAndroidIntertestialID;
 
-        if (intertstitialAd != null)
-            intertstitialAd.Destroy();
+        if (interstitialAd != null)
+            interstitialAd.Destroy();
         // Initialize an InterstitialAd.
-        intertstitialAd = new InterstitialAd(adUnitId);
+        interstitialAd = new InterstitialAd(adUnitId);
 
         //intertistitial Ev
-        InterstitalAdEventsOnEanble();
+        InterstitialAdEventsOnEnable();
 
         // Create an empty ad request.
         AdRequest request = new AdRequest.Builder().Build();
         // Load the interstitial with the request.
-        intertstitialAd.LoadAd(request);
+        interstitialAd.LoadAd(request);
     }
 
     //Load Rewared Video AD
@@ -251,11 +245,11 @@ public class AdmobScript : MonoBehaviour
     /// <param name="e"></param>
     public void ShowBanner(AdPosition e)
     {
-        if (isbannerLoaded)
+        if (isBannerLoaded)
         {
             Destroybanner();
         }
-        if (!isbannerLoaded)
+        if (!isBannerLoaded)
         {
             switch (e)
             {
@@ -303,22 +297,22 @@ public class AdmobScript : MonoBehaviour
     public void HideBannerView()
     {
         bannerView.Hide();
-        isbannerLoaded = false;
+        isBannerLoaded = false;
     }
 
     //Destory the Banner View
     public void Destroybanner()
     {
         bannerView.Destroy();
-        isbannerLoaded = false;
+        isBannerLoaded = false;
     }
 
     //"Show Intertestical Ad!
     public void ShowInterstital()
     {
-        if (intertstitialAd.IsLoaded())
+        if (interstitialAd.IsLoaded())
         {
-            intertstitialAd.Show();
+            interstitialAd.Show();
         }
     }
     //Show Video Ad

@@ -47,7 +47,7 @@ public class DestroyVehicle : MonoBehaviour
 
 
     }
-    void Destruction(Vector3 direction)
+    void Destruction(Vector3 point)
     {
 
 

@@ -83,7 +83,7 @@ public class GameManager : MonoBehaviour
 		levelIndex = VehicleSelectionScript.levelIndex;
 		vehicleIndex = VehicleSelectionScript.vehicleIndex;
 		envoirnmentIndex = levelIndex / 3;
-		SetEnvoirnment();
+		SetEnvironment();
 		coinsText = coinsDisplayPrefab.transform.GetChild(0).GetChild(0).GetChild(0).GetComponent<Text>();
 		fuelImage = fuelSlider.transform.GetChild(1).GetChild(0).GetComponent<Image>();
 		smoothFollow = Camera.main.GetComponent<SmoothFollowCSharp>();
@@ -120,7 +120,7 @@ public class GameManager : MonoBehaviour
 		carController.maxspeed = data.vehiclesData[vehicleIndex].engineValues.maxSpeed;
 	}
 
-	void SetEnvoirnment()
+	void SetEnvironment()
 	{
 		envoienmentSetting.envoirnments[envoirnmentIndex].SetActive(true);
 	}
@@ -231,13 +231,13 @@ public class GameManager : MonoBehaviour
 
 		{
 			case GameOverCondition.FELL_DOWN: FellDown(); break;
-			case GameOverCondition.LEVEL_COMPLETED: LevelCompleteFUn(); break;
+			case GameOverCondition.LEVEL_COMPLETED: LevelCompleteFun(); break;
 			case GameOverCondition.NO_FUEL: NoFuel(); break;
 			case GameOverCondition.VEHICLE_DESTROYED: LevelFailed(); break;
 		}
 	}
 
-	void LevelCompleteFUn()
+	void LevelCompleteFun()
 	{
 		isGameOver = true;
 		gameOverObjects.gameOverCondtinText.text = "Level Completed";
@@ -316,9 +316,9 @@ public class GameManager : MonoBehaviour
 
 		foreach (var item in gameOverObjects.namesText)
 		{
-			int randomString = UnityEngine.Random.Range(0, gameOverObjects.gameOverNames.Count);
-			item.text = gameOverObjects.gameOverNames[randomString];
-			gameOverObjects.gameOverNames.RemoveAt(randomString);
+			int randomIndex = UnityEngine.Random.Range(0, gameOverObjects.gameOverNames.Count);
+			item.text = gameOverObjects.gameOverNames[randomIndex];
+			gameOverObjects.gameOverNames.RemoveAt(randomIndex);
 		}
 	}
 

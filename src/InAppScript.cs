@@ -1,20 +1,20 @@
 using UnityEngine;
 
 public class InAppScript : MonoBehaviour {
-	static int amontToAdd;
+	static int amountToAdd;
 	public GameObject purchaseSuccessFullDialog;
 	public GameObject purchaseFailedDialog;
 
 	public void PurchaseFuncctoin(int Amount)
 	{
-		amontToAdd=Amount;
+		amountToAdd=Amount;
 		
 	
 	}
 	public void PurcahseSuccesful()
 	{
 		PlayerPrefs.SetInt("INapp",1);
-		VehicleSelectionScript.instance.data.totalEarning += amontToAdd;
+		VehicleSelectionScript.instance.data.totalEarning += amountToAdd;
 		VehicleSelectionScript.instance.Save();
 		 VehicleSelectionScript.instance.SetLock();
 	}

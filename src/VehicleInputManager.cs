@@ -15,8 +15,8 @@ public class VehicleInputManager : MonoBehaviour
     public List<int> controlInput = new List<int> ();
     public bool isPointerUpRaceButton = true;
     public bool isPointerUpBrakeButton = true;
-    private bool isValueAddedPointerUpRaceButon;
-    private bool isVaalueAddedPointerUpBreakButton;
+    private bool isValueAddedPointerUpRaceButton;
+    private bool isValueAddedPointerUpBrakeButton;
     public float saveTimer;
     private float startingTime;
     private float endingTime;
@@ -79,9 +79,9 @@ public class VehicleInputManager : MonoBehaviour
     public void OnPointerUPRaceButton()
     {
         isPointerUpRaceButton = true;
-        if (isValueAddedPointerUpRaceButon)
+        if (isValueAddedPointerUpRaceButton)
         {
-            isValueAddedPointerUpRaceButon = false;
+            isValueAddedPointerUpRaceButton = false;
             endingTime = saveTimer;
             CalculateDiffernceAndAddIntoList(1);
         }
@@ -90,10 +90,10 @@ public class VehicleInputManager : MonoBehaviour
     public void OnPointerDownRaceButton()
     {
 
-        if (!isValueAddedPointerUpRaceButon)
+        if (!isValueAddedPointerUpRaceButton)
         {
             startingTime = saveTimer;
-            isValueAddedPointerUpRaceButon = true;
+            isValueAddedPointerUpRaceButton = true;
         }
         isPointerUpRaceButton = false;
         if (diff > 0)
@@ -105,19 +105,19 @@ public class VehicleInputManager : MonoBehaviour
     public void OnPointerUPBreakButton()
     {
         isPointerUpBrakeButton = true;
-        if (isVaalueAddedPointerUpBreakButton)
+        if (isValueAddedPointerUpBrakeButton)
         {
-            isVaalueAddedPointerUpBreakButton = false;
+            isValueAddedPointerUpBrakeButton = false;
             endingTime = saveTimer;
             CalculateDiffernceAndAddIntoList(-1);
         }
     }
     public void OnPointerDownBreakButton()
     {
-        if (!isVaalueAddedPointerUpBreakButton)
+        if (!isValueAddedPointerUpBrakeButton)
         {
             startingTime = saveTimer;
-            isVaalueAddedPointerUpBreakButton = true;
+            isValueAddedPointerUpBrakeButton = true;
         }
         isPointerUpBrakeButton = false;
         if (diff > 0)
