@@ -101,7 +101,7 @@ public class GameManager : MonoBehaviour
 		GameObject currentPlayer = Instantiate(playerVehicles[vehicleIndex], levelInfo[levelIndex].playerStartingPoint.transform.position, levelInfo[levelIndex].playerStartingPoint.rotation);
 		player = currentPlayer.transform;
 		AssignValues();
-		GameObject currentGhostPlayer = Instantiate(ghostVehciles[vehicleIndex], levelInfo[levelIndex].ghostPlayerStartingPoint.position, levelInfo[levelIndex].ghostPlayerStartingPoint.rotation);
+		Instantiate(ghostVehciles[vehicleIndex], levelInfo[levelIndex].ghostPlayerStartingPoint.position, levelInfo[levelIndex].ghostPlayerStartingPoint.rotation);
 
 
 		smoothFollow.target = player.GetChild(0);

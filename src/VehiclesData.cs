@@ -33,14 +33,14 @@ public class Engine
     public void UpgradeEngine(int amount)
     {
 
-        maxEngineTorque += ((float)amount);
+        maxEngineTorque += amount;
     }
     public void UpgradeBrake(int amount)
     {
-        brakeTorque += ((float)amount);
+        brakeTorque += amount;
     }
     public void UpgrademaxSpeed(int amount)
     {
-        maxSpeed += ((float)amount);
+        maxSpeed += amount;
     }
 }
